@@ -6,15 +6,15 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>
-    /// The components database stands where BddModel opens it; on Linux its UNC path is a file name in the
-    /// working folder.
-    /// </summary>
-    public class ComponentsDatabaseTests
+    public class ClickToGetTests
     {
+        /// <summary>
+        /// The components database stands where BddModel opens it; on Linux its UNC path is a file name in the
+        /// working folder.
+        /// </summary>
         private const string fileName = @"\\dbserver.example\Projets\_Ressources\Databook\ComponentsDB.db";
 
-        static ComponentsDatabaseTests()
+        static ClickToGetTests()
         {
             File.Delete(fileName);
             using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + fileName + ";Version=3;", true))
