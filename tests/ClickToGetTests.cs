@@ -2,6 +2,8 @@ using ClickToGet.Model;
 using ClickToGet.ViewModel;
 using System.Data.SQLite;
 using System.IO;
+using System.Linq;
+using System.Threading;
 using Xunit;
 
 namespace Tests
@@ -64,6 +66,27 @@ namespace Tests
 
             Assert.Empty(browser.DbCollection.Rows);
             Assert.Equal(new[] { "_All Packages" }, browser.CasesList);
+        }
+
+        [Fact]
+        public void SearchSuggestionsReachTheViewAlreadyFilled()
+        {
+            BOMViewModel bom = new BOMViewModel();
+            string[] shown = null;
+            ManualResetEvent replaced = new ManualResetEvent(false);
+            bom.PropertyChanged += (s, e) =>
+            {
+                if (e.PropertyName == "SearchSuggested")
+                {
+                    shown = bom.SearchSuggested.ToArray();
+                    replaced.Set();
+                }
+            };
+
+            bom.Search = "123456";
+
+            Assert.True(replaced.WaitOne(5000));
+            Assert.Equal(new[] { "Test1", "Test2", "Test3" }, shown);
         }
 
         [Fact]

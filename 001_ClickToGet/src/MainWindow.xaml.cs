@@ -9,6 +9,8 @@ namespace ClickToGet
 {
     public partial class MainWindow : Window
     {
+        private NotifyIcon ni;
+
         /// <summary>
         /// Tray-only window: it starts hidden and fully transparent, and is shown and faded by
         /// messages from MainViewModel.
@@ -22,7 +24,7 @@ namespace ClickToGet
             Top = SystemParameters.WorkArea.Height - Height;
             Topmost = true;
 
-            this.Closing += (s, e) => ViewModelLocator.Cleanup();
+            this.Closing += (s, e) => { ViewModelLocator.Cleanup(); ni.Dispose(); };
             this.ShowInTaskbar = false;
             this.Visibility = Visibility.Hidden;
             this.Opacity = 0;
@@ -33,7 +35,7 @@ namespace ClickToGet
 
             // The tray icon is the only way to reach Exit, About and the two toggles, since the
             // window is hidden from the taskbar.
-            NotifyIcon ni = new NotifyIcon()
+            ni = new NotifyIcon()
             {
                 Icon = Properties.Resources.icone_ca,
                 Visible = true
@@ -113,7 +115,9 @@ namespace ClickToGet
 
         protected void Exit_Click(object sender, EventArgs e)
         {
-            // Ends the process directly, so the Closing handler and Cleanup do not run.
+            // Ends the process directly, so the Closing handler and Cleanup do not run: the tray
+            // icon is removed here first.
+            ni.Dispose();
             System.Environment.Exit(0);
         }
     }

@@ -24,6 +24,7 @@ namespace ClickToSearch
         [SuppressMessage("Microsoft.Performance", "CA1823:AvoidUnusedPrivateFields")]
         internal Border Border1;
         private bool _contentLoaded;
+        private NotifyIcon ni;
 
         public MainWindow()
         {
@@ -33,14 +34,14 @@ namespace ClickToSearch
             Top = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Height - Height;
             Topmost = true; // important
 
-            Closing += (s, e) => ViewModelLocator.Cleanup();
+            Closing += (s, e) => { ViewModelLocator.Cleanup(); ni.Dispose(); };
             ShowInTaskbar = false;
             Visibility = System.Windows.Visibility.Hidden;
             Opacity = 0; 
             Messenger.Default.Register<NotificationMessage>(this, NotificationMessageReceived);
 
 
-            NotifyIcon ni = new NotifyIcon();
+            ni = new NotifyIcon();
             ni.Icon = Properties.Resources.icone_ca;
             ni.Visible = true;
             ni.MouseClick += new System.Windows.Forms.MouseEventHandler(ni_MouseClick);
@@ -84,6 +85,8 @@ namespace ClickToSearch
 
         protected void Exit_Click(object sender, EventArgs e)
         {
+            // The tray icon is removed first, as ending the process would leave it in the tray.
+            ni.Dispose();
             System.Environment.Exit(0);
         }
 

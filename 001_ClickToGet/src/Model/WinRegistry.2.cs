@@ -3,9 +3,9 @@ using System.Reflection;
 
 namespace ClickToGet.Model
 {
-    public class WinRegistry
+    public class WinRegistry2
     {
-        public WinRegistry()
+        public WinRegistry2()
         {
         }
 
@@ -13,24 +13,28 @@ namespace ClickToGet.Model
         {
             get
             {
-                RegistryKey rk = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", true);
-                Assembly curAssembly = Assembly.GetExecutingAssembly();
-                // Checks only that a Run entry exists under the assembly name, not that its path
-                // matches this executable.
-                if (rk.GetValue(curAssembly.GetName().Name) != null)
-                    return true;
-                return false;
+                using (RegistryKey rk = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", true))
+                {
+                    Assembly curAssembly = Assembly.GetExecutingAssembly();
+                    // Checks only that a Run entry exists under the assembly name, not that its path
+                    // matches this executable.
+                    if (rk.GetValue(curAssembly.GetName().Name) != null)
+                        return true;
+                    return false;
+                }
             }
             set
             {
                 try
                 {
-                    RegistryKey rk = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", true);
-                    Assembly curAssembly = Assembly.GetExecutingAssembly();
-                    if (value)
-                        rk.SetValue(curAssembly.GetName().Name, curAssembly.Location);
-                    else
-                        rk.DeleteValue(curAssembly.GetName().Name);
+                    using (RegistryKey rk = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", true))
+                    {
+                        Assembly curAssembly = Assembly.GetExecutingAssembly();
+                        if (value)
+                            rk.SetValue(curAssembly.GetName().Name, curAssembly.Location);
+                        else
+                            rk.DeleteValue(curAssembly.GetName().Name);
+                    }
                 }
                 catch
                 {

@@ -22,10 +22,12 @@ namespace ClickToGet.Model
             get
             {
                 string keyValue = null;
-                RegistryKey rkey = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", true);
-                if (rkey != null)
+                using (RegistryKey rkey = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", true))
                 {
-                    keyValue = rkey.GetValue("ClickToGet") as string;
+                    if (rkey != null)
+                    {
+                        keyValue = rkey.GetValue("ClickToGet") as string;
+                    }
                 }
 
                 // An entry left by a copy in another folder counts as off, so enabling again
@@ -36,20 +38,21 @@ namespace ClickToGet.Model
             set
             {
                 // If the Run key cannot be opened the change is silently ignored.
-                RegistryKey rkey = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", true);
-
-                if (rkey != null)
+                using (RegistryKey rkey = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", true))
                 {
-                    if (value)
+                    if (rkey != null)
                     {
-                        rkey.SetValue("ClickToGet", Application.ResourceAssembly.Location + " -StartupMode");
+                        if (value)
+                        {
+                            rkey.SetValue("ClickToGet", Application.ResourceAssembly.Location + " -StartupMode");
+                        }
+                        else
+                        {
+                            // false means a missing value is not an error.
+                            rkey.DeleteValue("ClickToGet", false);
+                        }
+                        this.autoStart = value;
                     }
-                    else
-                    {
-                        // false means a missing value is not an error.
-                        rkey.DeleteValue("ClickToGet", false);
-                    }
-                    this.autoStart = value;
                 }
             }
         }

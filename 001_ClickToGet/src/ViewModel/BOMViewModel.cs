@@ -60,12 +60,13 @@ namespace ClickToGet.ViewModel
         private void UpdateSearchSuggested_Thread()
         {
             Debug.WriteLine("Start UpdateSearchSuggested_Thread");
-            // A new instance replaces the old list. The setter raises PropertyChanged, and the
-            // following adds raise CollectionChanged on that new instance.
-            SearchSuggested = new ObservableCollection<string>();
-            SearchSuggested.Add("Test1");
-            SearchSuggested.Add("Test2");
-            SearchSuggested.Add("Test3");
+            // The new list is filled before it replaces the old one, so a bound view gets only
+            // PropertyChanged, and overlapping runs never add to the same list.
+            var suggested = new ObservableCollection<string>();
+            suggested.Add("Test1");
+            suggested.Add("Test2");
+            suggested.Add("Test3");
+            SearchSuggested = suggested;
             Debug.WriteLine("End UpdateSearchSuggested_Thread");
         }
 

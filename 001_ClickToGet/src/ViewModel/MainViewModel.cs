@@ -312,16 +312,21 @@ namespace ClickToGet.ViewModel
 
         private void UpdateConsulURL_Thread()
         {
-            try
+            // One lookup at a time, so an older lookup that is slow cannot finish after the one
+            // for the code copied last.
+            lock (_Ged)
             {
-                ConsultEnable = false;
-                _Ged.UpdateConsultURL();
-                if (!String.IsNullOrEmpty(_Ged.ConsulURL))
+                try
                 {
-                    ConsultEnable = true;
+                    ConsultEnable = false;
+                    _Ged.UpdateConsultURL();
+                    if (!String.IsNullOrEmpty(_Ged.ConsulURL))
+                    {
+                        ConsultEnable = true;
+                    }
                 }
+                catch { }
             }
-            catch { }
         }
 
         private void _MainViewDisplayDT_Ticks1(object sender, EventArgs e)

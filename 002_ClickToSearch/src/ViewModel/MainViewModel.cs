@@ -202,20 +202,25 @@ namespace ClickToSearch.ViewModel
 
         void UpdateConsulURL_Thread()
         {
-            try
+            // One lookup at a time, so an older lookup that is slow cannot finish after the one
+            // for the code copied last.
+            lock (_Ged)
             {
-                // Disabled first so a folder from the previous code is not offered while the new
-                // lookup runs.
-                ConsultEnable = false;
-                _Ged.UpdateConsultURL();
-                if (!string.IsNullOrEmpty(_Ged.ConsulURL))
+                try
                 {
-                    ConsultEnable = true;
+                    // Disabled first so a folder from the previous code is not offered while the new
+                    // lookup runs.
+                    ConsultEnable = false;
+                    _Ged.UpdateConsultURL();
+                    if (!string.IsNullOrEmpty(_Ged.ConsulURL))
+                    {
+                        ConsultEnable = true;
+                    }
                 }
-            }
-            catch
-            {
+                catch
+                {
 
+                }
             }
         }
 
