@@ -148,14 +148,14 @@ namespace ClickToGet.ViewModel
             // Clipboard is polled once a second on the UI thread; Clipboard access needs an STA
             // thread.
             _ClipBoardDT.Interval = new TimeSpan(0, 0, 1);
-            _ClipBoardDT.Tick += _ClipBoardDT_Tick1;
+            _ClipBoardDT.Tick += _ClipBoardDT_Tick;
             _ClipBoardDT.Start();
 
             _MainViewDisplayDT = new DispatcherTimer();
             // After ShowMainView the popup hides itself after three seconds unless the mouse is
             // over it or it is active.
             _MainViewDisplayDT.Interval = new TimeSpan(0, 0, 3);
-            _MainViewDisplayDT.Tick += _MainViewDisplayDT_Ticks1;
+            _MainViewDisplayDT.Tick += _MainViewDisplayDT_Tick;
 
             LaunchGEDSearchCommand = new RelayCommand(LaunchGEDSearch);
             LaunchConsultSearchCommand = new RelayCommand(LaunchConsultSearch);
@@ -282,7 +282,7 @@ namespace ClickToGet.ViewModel
             }
         }
 
-        private void _ClipBoardDT_Tick1(object sender, EventArgs e)
+        private void _ClipBoardDT_Tick(object sender, EventArgs e)
         {
             try
             {
@@ -329,7 +329,7 @@ namespace ClickToGet.ViewModel
             }
         }
 
-        private void _MainViewDisplayDT_Ticks1(object sender, EventArgs e)
+        private void _MainViewDisplayDT_Tick(object sender, EventArgs e)
         {
             HideMainView();
             (sender as DispatcherTimer).Stop();

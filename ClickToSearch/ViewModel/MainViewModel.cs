@@ -121,13 +121,13 @@ namespace ClickToSearch.ViewModel
             // Clipboard is polled once per second on the UI thread; clipboard access failures are
             // swallowed in the tick handler.
             _ClipBoardDT.Interval = new TimeSpan(0, 0, 1);
-            _ClipBoardDT.Tick += _ClipBoardDT_Tick1;
+            _ClipBoardDT.Tick += _ClipBoardDT_Tick;
             _ClipBoardDT.Start();
 
             // When you lose the focus (a click outside the view). Then,display the view for 3 sec 
             _MainViewDisplayDT = new DispatcherTimer();
             _MainViewDisplayDT.Interval = new TimeSpan(0, 0, 3);
-            _MainViewDisplayDT.Tick += _MainViewDisplayDT_Ticks1;
+            _MainViewDisplayDT.Tick += _MainViewDisplayDT_Tick;
 
             ////Command
             LaunchGEDSearchCommand = new RelayCommand(LaunchGEDSearch);
@@ -170,7 +170,7 @@ namespace ClickToSearch.ViewModel
 
 
 
-        void _ClipBoardDT_Tick1(object sender, EventArgs e)
+        void _ClipBoardDT_Tick(object sender, EventArgs e)
         {
             try
             {
@@ -224,7 +224,7 @@ namespace ClickToSearch.ViewModel
             }
         }
 
-        void _MainViewDisplayDT_Ticks1(object sender, EventArgs e)
+        void _MainViewDisplayDT_Tick(object sender, EventArgs e)
         {
             HideMainView();
 
