@@ -46,24 +46,24 @@ namespace ClickToGet.Model
         {
             // Throws when the code is shorter than six characters. Only the first six characters
             // choose the folder.
-            this.ConsulURL = this.IsDirectory(_consultURL, this._codeArticle.Substring(0, 6));
+            this.ConsulURL = this.FindDirectory(_consultURL, this._codeArticle.Substring(0, 6));
         }
 
-        private string IsDirectory(string url, string codeArticle)
+        private string FindDirectory(string url, string codeArticle)
         {
-            var ssss = Directory.GetDirectories(url).ToList();
+            var subDirectories = Directory.GetDirectories(url).ToList();
             // Tries the longest prefix first. A folder matching the whole code is returned. A
             // folder matching a shorter prefix is searched again with the full code, so with
             // "ABC123" a folder "ABC" is entered and searched for "ABC123".
             for (int i = codeArticle.Length; i > 0; i--)
             {
-                var url2 = ssss.FirstOrDefault(s => s.Contains(url + "\\" + codeArticle.Substring(0, i)));
+                var subDirectory = subDirectories.FirstOrDefault(s => s.Contains(url + "\\" + codeArticle.Substring(0, i)));
 
-                if (!string.IsNullOrEmpty(url2) && (i == codeArticle.Length))
-                    return url2;
+                if (!string.IsNullOrEmpty(subDirectory) && (i == codeArticle.Length))
+                    return subDirectory;
 
-                if (!string.IsNullOrEmpty(url2))
-                    return this.IsDirectory(url2, codeArticle);
+                if (!string.IsNullOrEmpty(subDirectory))
+                    return this.FindDirectory(subDirectory, codeArticle);
             }
             // Returns an empty string when no folder matches at any prefix length.
             return "";

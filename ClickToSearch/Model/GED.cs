@@ -47,7 +47,7 @@ namespace ClickToSearch.Model
         {
             // Only the first six characters are used to locate the folder, so "008778A01" searches
             // with "008778".
-            ConsulURL = IsDirectory(_consultURL, _codeArticle.Substring(0, 6));
+            ConsulURL = FindDirectory(_consultURL, _codeArticle.Substring(0, 6));
         }
 
 
@@ -55,11 +55,11 @@ namespace ClickToSearch.Model
         /// Returns a matching sub-directory path, or an empty string when no prefix of the code
         /// matches at this level.
         /// </summary>
-        string IsDirectory(string url, string codeArticle)
+        string FindDirectory(string url, string codeArticle)
         {
             // Get the sub-directories of the given path. 
             List<string> items =
-                System.IO.Directory.GetDirectories(@url).ToList();
+                System.IO.Directory.GetDirectories(url).ToList();
 
 
             // Si le code article n'existe pas dans la reférence, on décrémente le nombre de caractère du code article
@@ -76,7 +76,7 @@ namespace ClickToSearch.Model
                 }
                 else if (!string.IsNullOrEmpty(s))
                 {
-                    return IsDirectory(s, codeArticle);
+                    return FindDirectory(s, codeArticle);
                 }
             }
 
