@@ -65,13 +65,11 @@ namespace ClickToSearch
             Show();
             if (msg.Notification == "ShowMainView")
             {
-                var showPCase1 = FindResource("showMe") as Storyboard;
-                showPCase1.Begin(this);
+                (FindResource("showMe") as Storyboard).Begin(this);
             }
             if (msg.Notification == "HideMainView")
             {
-                var showPCase1 = FindResource("hideMe") as Storyboard;
-                showPCase1.Begin(this);
+                (FindResource("hideMe") as Storyboard).Begin(this);
             }
 
         }

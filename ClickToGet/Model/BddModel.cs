@@ -45,7 +45,7 @@ namespace ClickToGet.Model
             {
                 // A new connection per call keeps no file handle open on the network share between
                 // queries.
-                using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + fileName + ";Version=" + 3 + ";", true))
+                using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + fileName + ";Version=3;", true))
                 {
                     conn.Open();
                     _SQLiteCommand = new SQLiteCommand(request, conn);

@@ -95,8 +95,7 @@ namespace ClickToSearch.ViewModel
                 {
                     // The share lookup runs on a new thread so directory listing does not block
                     // the UI; ConsultEnable is then set from that thread.
-                    Thread t = new Thread(new ThreadStart(UpdateConsulURL_Thread));
-                    t.Start();
+                    new Thread(UpdateConsulURL_Thread).Start();
                 }
                 else
                 {
@@ -228,9 +227,8 @@ namespace ClickToSearch.ViewModel
         {
             HideMainView();
 
-            var dt = sender as DispatcherTimer;
             // One-shot: the timer stops after hiding and is started again only by ShowMainView.
-            dt.Stop();
+            (sender as DispatcherTimer).Stop();
         }
 
 
